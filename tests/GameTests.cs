@@ -37,8 +37,12 @@ public class GameTests {
 		return string.Join("|", All<TextMesh>().Select(t => t.text));
 	}
 
+	static T One<T> () where T : Component {
+		return (T)Object.FindObjectOfType(typeof(T));
+	}
+
 	static Rect Cursor () {
-		return ((UIController)Object.FindObjectOfType(typeof(UIController))).cursor.GetComponent<Sprite>().uvs;
+		return One<UIController>().cursor.GetComponent<Sprite>().uvs;
 	}
 
 	static Rigidbody[] Cannonballs () {
@@ -52,7 +56,7 @@ public class GameTests {
 		Vector3 target = Camera.mainCamera.ScreenToWorldPoint(Input.mousePosition);
 		Frames(60);
 		Assert.Empty(Cannonballs());
-		Assert.Equal(target + Vector3.forward * 100, ((UIController)Object.FindObjectOfType(typeof(UIController))).cursor.transform.position);
+		Assert.Equal(target + Vector3.forward * 100, One<UIController>().cursor.transform.position);
 
 		Input.button = true;
 		Dictionary<Cannon, List<int>> shots = cannons.ToDictionary(c => c, c => new List<int>());
@@ -148,7 +152,7 @@ public class GameTests {
 
 	[Fact]
 	public void StrikeHurtsAPartAndMovesTheShip () {
-		Rigidbody ship = ((Ship)Object.FindObjectOfType(typeof(Ship))).rigidbody;
+		Rigidbody ship = One<Ship>().rigidbody;
 		ShipPart part = StruckPart();
 		Assert.Equal(999, part.health);
 		Assert.Equal("99%", part.text.text);
@@ -164,7 +168,7 @@ public class GameTests {
 		for(int f = 0; f < 3000 && !Level.gameOverScreen.active; f++) Engine.Frame();
 		Assert.True(Level.gameOverScreen.active);
 		Assert.Equal(new Rect(355, 91, 48, 48), Cursor());
-		Transform ship = ((Ship)Object.FindObjectOfType(typeof(Ship))).transform;
+		Transform ship = One<Ship>().transform;
 		float y = ship.position.y;
 		Input.button = true;
 		Frames(60);
@@ -180,7 +184,7 @@ public class GameTests {
 
 	[Fact]
 	public void ChestRepairsAPart () {
-		KrakenController kraken = (KrakenController)Object.FindObjectOfType(typeof(KrakenController));
+		KrakenController kraken = One<KrakenController>();
 		kraken.chestInterval = 1;
 		Frames(62);
 		Chest chest = Assert.Single(All<Chest>());
@@ -209,7 +213,7 @@ public class GameTests {
 
 	[Fact]
 	public void SinkingChestIsRemoved () {
-		KrakenController kraken = (KrakenController)Object.FindObjectOfType(typeof(KrakenController));
+		KrakenController kraken = One<KrakenController>();
 		kraken.chest.GetComponent<Buoyancy>().volume = 0;
 		Frames((int)kraken.chestInterval * 60 + 2);
 		Chest chest = All<Chest>()[0];

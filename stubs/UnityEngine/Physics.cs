@@ -32,7 +32,7 @@ public static class Physics {
 		b.SendMessage(message, a, SendMessageOptions.DontRequireReceiver);
 	}
 
-	// The nearest non-trigger box under the ray's x and y: the camera's rays all run along z.
+	// The nearest non-trigger box under the ray's x and y.
 	public static bool Raycast (Ray ray, out RaycastHit hit) {
 		hit = new RaycastHit();
 		float nearest = float.MaxValue;
@@ -48,9 +48,9 @@ public static class Physics {
 	}
 }
 
+// The camera's rays all run along z, so only where they start is kept.
 public struct Ray {
-	public Vector3 origin, direction;
-	public Ray (Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction; }
+	public Vector3 origin;
 }
 
 public struct RaycastHit {

@@ -22,7 +22,9 @@ public class Camera : Component {
 	}
 
 	public Ray ScreenPointToRay (Vector3 p) {
-		return new Ray(ScreenToWorldPoint(p), Vector3.forward);
+		Ray ray;
+		ray.origin = ScreenToWorldPoint(p);
+		return ray;
 	}
 }
 
