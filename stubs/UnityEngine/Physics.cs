@@ -68,13 +68,11 @@ public class Rigidbody : Component {
 	public Vector3 position { set { transform.position = value; } }
 
 	public void AddForce (Vector3 f, ForceMode mode) {
-		if(mode == ForceMode.Impulse) velocity += f * (1 / mass);
-		else force += f;
+		velocity += f * (1 / mass);
 	}
 
 	public void AddTorque (Vector3 t, ForceMode mode) {
-		if(mode == ForceMode.Impulse) angularVelocity.z += t.z / Inertia();
-		else torque += t.z;
+		angularVelocity.z += t.z / Inertia();
 	}
 
 	public void AddForceAtPosition (Vector3 f, Vector3 p) {

@@ -17,7 +17,6 @@ public struct Vector3 {
 	public static Vector3 operator - (Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
 	public static Vector3 operator - (Vector3 a) { return a * -1; }
 	public static Vector3 operator * (Vector3 a, float f) { return new Vector3(a.x * f, a.y * f, a.z * f); }
-	public static Vector3 operator * (float f, Vector3 a) { return a * f; }
 	static float Dot (Vector3 a, Vector3 b) { return a.x * b.x + a.y * b.y + a.z * b.z; }
 	public static Vector3 Project (Vector3 v, Vector3 n) { return n * (Dot(v, n) / Dot(n, n)); }
 	public static Vector3 Reflect (Vector3 v, Vector3 n) { return v - n * (2 * Dot(v, n)); }
@@ -82,7 +81,8 @@ public static class Random {
 
 public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 
-public enum ForceMode { Force, Impulse }
+// The scripts only give impulses.
+public enum ForceMode { Impulse }
 
 public class RequireComponent : System.Attribute {
 	public System.Type[] types;
