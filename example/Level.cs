@@ -12,6 +12,7 @@ public static class Level {
 	private static List<GameObject> scene = new List<GameObject>();
 
 	public static void Load () {
+		GameObject.tags.UnionWith(new[] { "Cannonball", "Ship", "Chest", "Restart" });
 		Engine.levels.Clear();
 		Engine.levels.Add(Build);
 		Engine.Load(0);

@@ -30,6 +30,6 @@ public class Chest : MonoBehaviour {
 		Destroy(gameObject, 1f);
 		// Clearing the tag means the next click cannot pick up the same chest again during its
 		// fade.
-		tag = "";
+		tag = "Untagged";
 	}
 }

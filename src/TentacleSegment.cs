@@ -19,7 +19,7 @@ public class TentacleSegment : MonoBehaviour {
 		if(other.tag == "Cannonball")
 		{
 			// Clearing the tag makes each cannonball count as only one hit.
-			other.tag = "";
+			other.tag = "Untagged";
 			// Only the vertical speed is kept, so the ball stops moving sideways after a hit.
 			other.attachedRigidbody.velocity = Vector3.Project(other.attachedRigidbody.velocity, Vector3.up);
 

@@ -194,6 +194,7 @@ public class GameTests {
 		Assert.True(chest.transform.position.y > -128);
 
 		Click(OnScreen(chest));
+		Assert.Equal("Untagged", chest.tag);
 		Assert.Equal(new Rect(404, 43, 48, 48), Cursor());
 		Frames(59);
 		Assert.False(chest);

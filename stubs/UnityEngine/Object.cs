@@ -60,7 +60,9 @@ public class Object {
 }
 
 public class GameObject : Object {
-	public string tag = "Untagged";
+	// The tags that are defined: the engine's own, and those that the host adds for its project.
+	public static HashSet<string> tags = new HashSet<string> { "Untagged", "MainCamera" };
+	string tagName = "Untagged";
 	bool isActive;
 	internal List<Component> components = new List<Component>();
 
@@ -72,6 +74,14 @@ public class GameObject : Object {
 
 	public Transform transform { get { return (Transform)components[0]; } }
 	public bool active { get { return isActive; } }
+
+	public string tag {
+		get { return tagName; }
+		set {
+			if(!tags.Contains(value)) throw new System.ArgumentException("Tag \"" + value + "\" is not defined");
+			tagName = value;
+		}
+	}
 
 	public T AddComponent<T> () where T : Component {
 		return (T)AddComponent(typeof(T));
