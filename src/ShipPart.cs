@@ -26,6 +26,7 @@ public class ShipPart : MonoBehaviour {
 	}
 	
 	private void OnTentacleHit(){
+		if(health <= 0) return;
 		health--;
 		
 		if(health <= 0){

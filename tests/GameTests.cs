@@ -3,6 +3,12 @@ using System.Collections.Generic;
 using System.Linq;
 using Xunit;
 
+// Counts the ship's reports that a part is lost.
+class KilledReports : MonoBehaviour {
+	public int count;
+	void Killed () { count++; }
+}
+
 // Each test plays level 0 as the example builds it: the mouse, the button and frames.
 public class GameTests {
 
@@ -164,9 +170,13 @@ public class GameTests {
 	public void LastStrikeEndsTheGameAndRestartPlaysAgain () {
 		PlayerPrefs.SetInt("highscore", 3);
 		foreach(ShipPart p in All<ShipPart>()) p.health = 1;
+		KilledReports reports = One<Ship>().gameObject.AddComponent<KilledReports>();
 		Input.mousePosition = new Vector3(100, 100, 0);
 		for(int f = 0; f < 3000 && !Level.gameOverScreen.active; f++) Engine.Frame();
 		Assert.True(Level.gameOverScreen.active);
+		int reported = reports.count;
+		All<ShipPart>().First(p => p.health == 0).SendMessage("OnTentacleHit", null, SendMessageOptions.DontRequireReceiver);
+		Assert.Equal(reported, reports.count);
 		Assert.Equal(new Rect(355, 91, 48, 48), Cursor());
 		Transform ship = One<Ship>().transform;
 		float y = ship.position.y;
