@@ -65,9 +65,8 @@ public class Liquid : MonoBehaviour {
 
     void OnTriggerExit(Collider other)
     {
-        // Unlike OnTriggerStay, this looks up Buoyancy on the collider itself rather than on its
-        // rigidbody.
-        Buoyancy b = other.GetComponent<Buoyancy>();
+        // As in OnTriggerStay, Buoyancy is looked up on the collider's rigidbody.
+        Buoyancy b = other.attachedRigidbody != null ? other.attachedRigidbody.GetComponent<Buoyancy>() : null;
         if(b != null && !other.isTrigger && other.attachedRigidbody != null){
             other.attachedRigidbody.drag = b.originalDrag;
             other.attachedRigidbody.angularDrag = b.originalAngularDrag;

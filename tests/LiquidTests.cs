@@ -6,7 +6,7 @@ public class LiquidTests {
 	[Fact]
 	public void BodyHalfUnderTheSurfaceIsPushedUp () {
 		Liquid liquid = null;
-		Rigidbody body = null;
+		Rigidbody body = null, hull = null;
 		Engine.levels.Clear();
 		Engine.levels.Add(delegate {
 			GameObject water = new GameObject();
@@ -25,6 +25,17 @@ public class LiquidTests {
 			g.AddComponent<Buoyancy>().volume = 10;
 			water.SetActiveRecursively(true);
 			g.SetActiveRecursively(true);
+			// A hull whose collider sits on a child.
+			GameObject h = new GameObject();
+			h.transform.position = new Vector3(30, 0, 0);
+			hull = h.AddComponent<Rigidbody>();
+			hull.drag = 0.5f;
+			h.AddComponent<Buoyancy>();
+			GameObject part = new GameObject();
+			part.transform.parent = h.transform;
+			part.transform.position = h.transform.position;
+			part.AddComponent<BoxCollider>().size = new Vector3(20, 20, 1);
+			h.SetActiveRecursively(true);
 		});
 		Engine.Load(0);
 		Physics.gravity = new Vector3(0, -10, 0);
@@ -37,12 +48,14 @@ public class LiquidTests {
 		Engine.Frame();
 		Assert.Equal(0.5f, body.GetComponent<Buoyancy>().submerged, 2);
 		Assert.InRange(body.drag, 2.2f, 2.3f);
+		Assert.InRange(hull.drag, 2.2f, 2.3f);
 		Engine.Frame();
 		Assert.True(body.velocity.y > 0);
 
-		body.transform.position = new Vector3(30, 200, 0);
+		body.transform.position = hull.transform.position = new Vector3(30, 200, 0);
 		Engine.Frame();
 		Assert.Equal(new Vector3(30, 0, 0), left);
 		Assert.Equal(0.5f, body.drag);
+		Assert.Equal(0.5f, hull.drag);
 	}
 }
