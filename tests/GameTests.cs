@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using System.Linq;
 using Xunit;
+using static UnityEngine.Engine;
 
 // Counts the ship's reports that a part is lost.
 class KilledReports : MonoBehaviour {
@@ -21,10 +22,6 @@ public class GameTests {
 
 	static void Frames (int n) {
 		for(int i = 0; i < n; i++) Engine.Frame();
-	}
-
-	static T[] All<T> () where T : Component {
-		return (T[])Object.FindSceneObjectsOfType(typeof(T));
 	}
 
 	static Vector3 OnScreen (Component c) {
@@ -57,7 +54,7 @@ public class GameTests {
 
 	[Fact]
 	public void HeldButtonFiresTheCannonsInTurnTowardTheMouse () {
-		Cannon[] cannons = All<Cannon>();
+		List<Cannon> cannons = All<Cannon>();
 		Input.mousePosition = new Vector3(300, 100, 0);
 		Vector3 target = Camera.mainCamera.ScreenToWorldPoint(Input.mousePosition);
 		Frames(60);
@@ -102,7 +99,7 @@ public class GameTests {
 		for(int wave = 2; wave <= 5; wave++){
 			foreach(Tentacle t in All<Tentacle>()) Object.Destroy(t.gameObject);
 			Frames(2);
-			Assert.Equal(wave == 5 ? 2 : 1, All<Tentacle>().Length);
+			Assert.Equal(wave == 5 ? 2 : 1, All<Tentacle>().Count);
 		}
 	}
 
@@ -187,7 +184,7 @@ public class GameTests {
 
 		Input.button = false;
 		Engine.Frame();
-		Click(OnScreen(Engine.All<Collider>().Single(c => c.tag == "Restart")));
+		Click(OnScreen(All<Collider>().Single(c => c.tag == "Restart")));
 		Assert.False(Level.gameOverScreen.active);
 		Assert.Equal("100%|100%|100%|Killed 0 tentacles|Highest: 3", Texts());
 	}
