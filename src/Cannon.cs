@@ -25,7 +25,7 @@ public class Cannon : MonoBehaviour {
 				target.x - transform.position.x);
 				
 			// Converts radians to degrees so the cannon's local right axis points at the target.
-			transform.rotation = Quaternion.Euler(0,0,57.2957795f * rot);
+			transform.rotation = Quaternion.Euler(0,0,Mathf.Rad2Deg * rot);
 			
 			// Up to 0.1 s of random jitter, so cannons fired in rotation do not stay in lockstep.
 			timeUntilNextShot = timeBetweenShots + Random.value * 0.1f;
@@ -47,7 +47,7 @@ public class Cannon : MonoBehaviour {
 				target.y - transform.position.y, 
 				target.x - transform.position.x);
 				
-			transform.rotation = Quaternion.Euler(0,0,57.2957795f * rot);
+			transform.rotation = Quaternion.Euler(0,0,Mathf.Rad2Deg * rot);
 			
 		timeUntilNextShot -= Time.deltaTime;
 	}

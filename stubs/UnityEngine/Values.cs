@@ -63,6 +63,7 @@ public struct Bounds {
 
 public static class Mathf {
 	public const float PI = 3.14159274f;
+	public const float Rad2Deg = 57.29578f;
 	public static float Sin (float f) { return System.MathF.Sin(f); }
 	public static float Cos (float f) { return System.MathF.Cos(f); }
 	public static float Atan2 (float y, float x) { return System.MathF.Atan2(y, x); }
