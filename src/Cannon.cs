@@ -37,7 +37,7 @@ public class Cannon : MonoBehaviour {
 			ball.position = transform.position;
 			ball.angularVelocity = Vector3.back * Random.Range(-10f, 10f);
 			
-			GameObject puff = (GameObject)Instantiate(smokepuff, transform.position, Quaternion.identity);
+			Instantiate(smokepuff, transform.position, Quaternion.identity);
 		}
 	}
 	
