@@ -74,7 +74,7 @@ public class SpriteSystem : MonoBehaviour {
             }
             triangles = new int[count * 6];
 
-			Texture m_Texture = meshRenderer.sharedMaterial.mainTexture;
+			Texture texture = meshRenderer.sharedMaterial.mainTexture;
             for (int i = 0; i < count; i++) {
                 Sprite s = sprites[i];
 
@@ -83,7 +83,7 @@ public class SpriteSystem : MonoBehaviour {
                 Vector3 up = s.transform.up;
 
                 Vector2 pivot = s.pivot;
-                Rect xrect = s.uvs;
+                Rect uvRect = s.uvs;
 
                 int startIndex = i * 4;
 
@@ -101,17 +101,17 @@ public class SpriteSystem : MonoBehaviour {
 
                 // uvs are given in pixels with y measured from the top, so they are divided by the
                 // texture size and v is flipped.
-                uv[startIndex].x = xrect.x / m_Texture.width;
-                uv[startIndex].y = 1 - (xrect.y + xrect.height) / m_Texture.height;
+                uv[startIndex].x = uvRect.x / texture.width;
+                uv[startIndex].y = 1 - (uvRect.y + uvRect.height) / texture.height;
 
-                uv[startIndex + 1].x = xrect.x / m_Texture.width;
-                uv[startIndex + 1].y = 1 - (xrect.y) / m_Texture.height;
+                uv[startIndex + 1].x = uvRect.x / texture.width;
+                uv[startIndex + 1].y = 1 - (uvRect.y) / texture.height;
 
-                uv[startIndex + 2].x = (xrect.x + xrect.width) / m_Texture.width;
-                uv[startIndex + 2].y = 1 - (xrect.y) / m_Texture.height;
+                uv[startIndex + 2].x = (uvRect.x + uvRect.width) / texture.width;
+                uv[startIndex + 2].y = 1 - (uvRect.y) / texture.height;
 
-                uv[startIndex + 3].x = (xrect.x + xrect.width) / m_Texture.width;
-                uv[startIndex + 3].y = 1 - (xrect.y + xrect.height) / m_Texture.height;
+                uv[startIndex + 3].x = (uvRect.x + uvRect.width) / texture.width;
+                uv[startIndex + 3].y = 1 - (uvRect.y + uvRect.height) / texture.height;
 				
                 int startTriangleIndex = i * 6;
 
